@@ -17,6 +17,7 @@ public class POSTdemo : MonoBehaviour
 {
     private static POSTdemo current;
     public Text messageText;
+    public string serverUrl = "http://sprint.game-server.example:1102/";
 
     /// <summary>
     /// Last world rank received, kept in PlayerPrefs under "rankValue"; it stays empty until a rank
@@ -42,7 +43,7 @@ public class POSTdemo : MonoBehaviour
         form.AddField("uid", StartMessageUI.uid);
         form.AddField("score", value);
         current.messageText.text = "Connecting to server.....";
-        c = current.StartCoroutine(current.SendPost("http://sprint.game-server.example:1102/", form));
+        c = current.StartCoroutine(current.SendPost(current.serverUrl, form));
     }
 
     public static void StopPublish()

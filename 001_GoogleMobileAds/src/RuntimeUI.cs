@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using SimpleJSON;
 
 /// <summary>
 /// Drives the game UI by casting a ray through UICamera on each tap and switching on the hit
@@ -337,8 +336,7 @@ public class RuntimeUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes only one trailing character per call. Typing one at a time keeps 10, but pasting 15
-    /// characters leaves 14.
+    /// Keeps the first 10 characters, however many a change adds at once.
     /// </summary>
     public void inputLimit(InputField target)
     {
@@ -346,7 +344,7 @@ public class RuntimeUI : MonoBehaviour
 
         if (hz.Count > 10)
         {
-            hz.RemoveAt(hz.Count - 1);
+            hz.RemoveRange(10, hz.Count - 10);
         }
         string t = string.Empty;
         for (int i = 0; i < hz.Count; i++)
