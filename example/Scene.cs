@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public class Scene
 {
-    public GameObject player, body;
+    public GameObject player, body, light;
     public PlayerController playerController;
     public Creator creator;
     public ObjectPool tubePool;
@@ -116,6 +116,7 @@ public class Scene
         ui.warnColor = new Color(1, 0.2f, 0.2f, 1);
         ui.speedText = Label("SpeedLabel", runtimePanel, "Speed");
         ui.speed = Label("Speed", runtimePanel);
+        ui.speedText.fontSize = ui.speed.fontSize = 20;
         ui.score = Label("Score", runtimePanel);
         ui.restartScore = Label("RestartScore", restartCanvas);
         ui.restartHighestScore = Label("RestartBest", restartCanvas);
@@ -133,7 +134,7 @@ public class Scene
         ui.runtimeCanvas = runtimeCanvas;
         ui.source = source;
 
-        GameObject light = Make("Light", null, 0, 10, 0, false);
+        light = Make("Light", null, 0, 10, 0, false);
         LightController lightController = light.AddComponent<LightController>();
         lightController.gamePlayer = player.transform;
         lightController.mainLight = light.transform;
