@@ -16,6 +16,24 @@ public class JobTests
 
     static string Material(string button) { return Play.Scene.buttons[button].GetComponent<Renderer>().sharedMaterial.name; }
 
+    // Hides a cube of the nearest segment well ahead, then takes the player 30 past that segment.
+    void PassedSegmentComesBack()
+    {
+        float z = s.player.transform.position.z;
+        CubeFather father = CubeFather.fathers.Where(f => f.transform.position.z > z + 40).OrderBy(f => f.transform.position.z).First();
+        float at = father.transform.position.z;
+        GameObject cube = (GameObject)UnityEngine.Object.Instantiate(s.creator.cube, father.transform.position, Quaternion.identity);
+        cube.GetComponent<Cube>().father = father;
+        cube.transform.parent = father.transform;
+        cube.SendMessage("DestroyTimely", SendMessageOptions.RequireReceiver);
+        Assert.False(cube.activeSelf);
+
+        s.player.transform.position = new Vector3(0, 0, at + 30);
+        Assert.True(Play.Until(() => cube.activeSelf, 250));
+        Assert.Equal(at + 4000, father.transform.position.z);
+        Assert.Equal(at + 4000, cube.transform.position.z);
+    }
+
     [Fact]
     public void T01_Job01_FirstLaunchStoresAUidAndTakesANameOfUpTo10Characters()
     {
@@ -249,19 +267,7 @@ public class JobTests
     [Fact]
     public void T13_Job07_APassedSegmentMovesAheadAndShowsItsCubesAgain()
     {
-        float z = s.player.transform.position.z;
-        CubeFather father = CubeFather.fathers.Where(f => f.transform.position.z > z + 40).OrderBy(f => f.transform.position.z).First();
-        float at = father.transform.position.z;
-        GameObject cube = (GameObject)UnityEngine.Object.Instantiate(s.creator.cube, father.transform.position, Quaternion.identity);
-        cube.GetComponent<Cube>().father = father;
-        cube.transform.parent = father.transform;
-        cube.SendMessage("DestroyTimely", SendMessageOptions.RequireReceiver);
-        Assert.False(cube.activeSelf);
-
-        s.player.transform.position = new Vector3(0, 0, at + 30);
-        Assert.True(Play.Until(() => cube.activeSelf, 250));
-        Assert.Equal(at + 4000, father.transform.position.z);
-        Assert.Equal(at + 4000, cube.transform.position.z);
+        PassedSegmentComesBack();
     }
 
     [Fact]
@@ -411,7 +417,15 @@ public class JobTests
     }
 
     [Fact]
-    public void T20_Job15_NoAdOpensTheStorePageAndExitQuits()
+    public void T20_Job07_ANewRunRecyclesFromItsFirstSegment()
+    {
+        Play.Do("tap Start");
+        s.body.GetComponent<BoxCollider>().enabled = false;
+        PassedSegmentComesBack();
+    }
+
+    [Fact]
+    public void T21_Job15_NoAdOpensTheStorePageAndExitQuits()
     {
         Play.Printed();
         Play.Do("tap NoAd", "tap Exit");

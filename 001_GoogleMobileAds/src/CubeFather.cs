@@ -30,6 +30,8 @@ public class CubeFather : MonoBehaviour
         if (isInitialized)
         {
             isInitialized = false;
+            // A rebuilt field is checked again from its first father.
+            count = 0;
             // Elapsed runs on a thread-pool thread every 50 ms. Scene changes therefore go through
             // Loom.QueueOnUpdate, and the cached position field is read instead of transform.
             timer = new Timer(50);
