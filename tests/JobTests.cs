@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -169,11 +168,13 @@ public class JobTests
     public void T09_Job18_LoomRunsQueuedWorkOnTheMainThreadAndWorkOffIt()
     {
         int main = Environment.CurrentManagedThreadId, onUpdate = 0, onFixed = 0, async = 0;
-        Task.Run(() =>
+        Thread queuer = new Thread(() =>
         {
             Loom.QueueOnUpdate(() => onUpdate = Environment.CurrentManagedThreadId);
             Loom.QueueOnFixedUpdate(() => onFixed = Environment.CurrentManagedThreadId);
-        }).Wait();
+        });
+        queuer.Start();
+        queuer.Join();
         Assert.Equal(0, onUpdate);
         Play.Do("wait 1");
         Assert.Equal(main, onUpdate);
