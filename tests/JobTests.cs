@@ -188,6 +188,12 @@ public class JobTests
         Thread thread = Loom.RunThread(() => threaded = Environment.CurrentManagedThreadId);
         Assert.True(thread.Join(5000));
         Assert.NotEqual(main, threaded);
+
+        Loom.Current.enabled = false;
+        bool again = false;
+        Loom.QueueOnUpdate(() => again = true);
+        Play.Do("wait 1");
+        Assert.True(again);
     }
 
     [Fact]
@@ -306,6 +312,12 @@ public class JobTests
         Assert.InRange(s.playerController.trueRunningSpeed, 7.9f, 9);
         Assert.Contains("[Vibrate]", Play.Printed());
         Assert.True(Play.Until(() => Math.Abs(s.player.transform.up.x) > 0.01f, 5));
+
+        // Creator's wall fill has no father: a hit hides it all the same.
+        GameObject fill = (GameObject)UnityEngine.Object.Instantiate(s.creator.cube, s.player.transform.position + new Vector3(0, 0, 2), Quaternion.identity);
+        s.playerController.trueRunningSpeed = 80;
+        Assert.True(Play.Until(() => !fill.activeSelf, 5));
+        Assert.DoesNotContain("[Error]", Play.Printed());
     }
 
     [Fact]
@@ -350,6 +362,17 @@ public class JobTests
         Assert.Equal("0", s.ui.score.text);
         Assert.True(s.ui.runtimeCanvas.activeSelf);
 
+        s.player.SendMessage("Hitted", SendMessageOptions.RequireReceiver);
+        Assert.True(Play.Until(() => s.ui.restartCanvas.activeSelf, 200));
+        // RuntimeUI.ReStart builds a new field in place of the last one, and the tunnel goes on.
+        CubeFather old = CubeFather.fathers[0];
+        Play.Do("click ReStart", "wait 1");
+        Assert.False(old);
+        Assert.Equal(400, CubeFather.fathers.Count);
+        s.body.GetComponent<BoxCollider>().enabled = false;
+        PassedSegmentComesBack();
+        s.body.GetComponent<BoxCollider>().enabled = true;
+        s.playerController.trueRunningSpeed = 5;
         s.player.SendMessage("Hitted", SendMessageOptions.RequireReceiver);
         Assert.True(Play.Until(() => s.ui.restartCanvas.activeSelf, 200));
         Play.Do("tap Mainmenu", "wait 1");
@@ -407,6 +430,9 @@ public class JobTests
         wall.AddComponent<BoxCollider>().size = new Vector3(20, 20, 1);
         Play.Do("wait 1");
         Assert.Equal(5.5 / Math.Cos(10 * Math.PI / 180) - 3, (s.view.transform.position - player).magnitude, 3);
+        wall.transform.position = player + new Vector3(0, 0, 2);
+        Play.Do("wait 1");
+        Assert.Equal(0, (s.view.transform.position - player).magnitude, 3);
         UnityEngine.Object.Destroy(wall);
 
         Play.Do("mouse 0 -100");

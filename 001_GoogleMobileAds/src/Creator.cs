@@ -196,7 +196,8 @@ public class Creator : MonoBehaviour
     }
 
     /// <summary>
-    /// Same clean-up as Delete, followed by a full regeneration.
+    /// Same clean-up as Delete, followed by a full regeneration. The fathers of the last run are
+    /// destroyed at once, so their timer and list entries are gone before the new ones register.
     /// </summary>
     public void ReStart()
     {
@@ -205,6 +206,10 @@ public class Creator : MonoBehaviour
             Destroy(transforms[i].gameObject);
         }
         transforms.Clear();
+        for (int i = CubeFather.fathers.Count - 1; i >= 0; i--)
+        {
+            DestroyImmediate(CubeFather.fathers[i].gameObject);
+        }
         transform.root.position = Vector3.zero;
         SAwake();
     }

@@ -6,11 +6,12 @@ public class Cube : MonoBehaviour
 
     /// <summary>
     /// Hides the cube and lists it with its father, which reactivates it when the segment moves
-    /// ahead. father must be set.
+    /// ahead. A cube with no father just stays hidden.
     /// </summary>
     public void DestroyTimely()
     {
-        father.dispearCubes.Add(gameObject);
+        if (father != null)
+            father.dispearCubes.Add(gameObject);
         gameObject.SetActive(false);
     }
 }

@@ -80,6 +80,7 @@ public class CubeFather : MonoBehaviour
 
     private void OnDestroy()
     {
+        fathers.Remove(this);
         if (!isInitialized)
         {
             isInitialized = true;

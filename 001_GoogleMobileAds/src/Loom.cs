@@ -158,16 +158,23 @@ public class Loom : MonoBehaviour
         if (_current == this)
         {
             _current = null;
+            // The next use of Current makes a new Loom.
+            initialized = false;
         }
-        _actions.Clear();
-        _fixedActions.Clear();
-        _currentActions.Clear();
-        _fixedCurrentActions.Clear();
-        // Capacity 0 releases the buffers. OnEnable sets them back to 64.
-        _actions.Capacity = 0;
-        _fixedActions.Capacity = 0;
-        _currentActions.Capacity = 0;
-        _fixedCurrentActions.Capacity = 0;
+        // The queues are cleared under the same locks that other threads add under.
+        lock (_actions)
+        lock (_fixedActions)
+        {
+            _actions.Clear();
+            _fixedActions.Clear();
+            _currentActions.Clear();
+            _fixedCurrentActions.Clear();
+            // Capacity 0 releases the buffers. OnEnable sets them back to 64.
+            _actions.Capacity = 0;
+            _fixedActions.Capacity = 0;
+            _currentActions.Capacity = 0;
+            _fixedCurrentActions.Capacity = 0;
+        }
     }
 
     /// <summary>

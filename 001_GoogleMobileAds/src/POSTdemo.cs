@@ -62,6 +62,8 @@ public class POSTdemo : MonoBehaviour
             if (Time.time - currentTime > 5)
             {
                 ReturnNetworkInformation(false);
+                postData.Dispose();
+                yield break;
             }
 
             yield return null;
@@ -75,6 +77,7 @@ public class POSTdemo : MonoBehaviour
         {
             ReturnNetworkInformation(true, postData.text);
         }
+        postData.Dispose();
 
     }
 

@@ -30,8 +30,8 @@ public class cameracontrol : MonoBehaviour {
 		if (Physics.Raycast(controller.position, transform.position - controller.position, out hit)){
 			Vector3 distv = hit.point - controller.position;
 			// The camera stops 3 units short of the blocker, e.g. a hit at 10 units with distance
-			// 12 gives 7.
-			float _distance = Mathf.Min(distv.magnitude - 3, distance);
+			// 12 gives 7; a blocker nearer than 3 units brings it to the object, not past it.
+			float _distance = Mathf.Clamp(distv.magnitude - 3, 0, distance);
 			transform.position = controller.position + controller.forward * _distance;
 		}else{
 			transform.position = controller.position + controller.forward * distance;

@@ -127,7 +127,7 @@ namespace UnityEngine
             Call(m, on ? "OnEnable" : "OnDisable");
         }
 
-        static void Kill(Object o)
+        internal static void Kill(Object o)
         {
             if (o.destroyed)
                 return;

@@ -29,6 +29,8 @@ namespace UnityEngine
         // Takes effect at the end of the frame.
         public static void Destroy(Object obj) { Engine.doomed.Add(obj); }
 
+        public static void DestroyImmediate(Object obj) { Engine.Kill(obj); }
+
         public static void DontDestroyOnLoad(Object target) { }
     }
 

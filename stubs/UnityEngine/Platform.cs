@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -118,10 +119,12 @@ namespace UnityEngine
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
     }
 
-    // Posts the form at once; isDone turns true when the reply or the failure is in.
-    public class WWW
+    // Posts the form at once; isDone turns true when the reply or the failure is in. Dispose
+    // cancels a post still under way.
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
+        readonly CancellationTokenSource cancel = new CancellationTokenSource();
         volatile bool done;
 
         public WWW(string url, WWWForm form) { Post(url, form); }
@@ -130,11 +133,13 @@ namespace UnityEngine
         public string error { get; private set; }
         public string text { get; private set; }
 
+        public void Dispose() { cancel.Cancel(); }
+
         async void Post(string url, WWWForm form)
         {
             try
             {
-                HttpResponseMessage reply = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+                HttpResponseMessage reply = await client.PostAsync(url, new FormUrlEncodedContent(form.fields), cancel.Token);
                 text = await reply.Content.ReadAsStringAsync();
                 if (!reply.IsSuccessStatusCode)
                     error = (int)reply.StatusCode + " " + reply.ReasonPhrase;
