@@ -39,7 +39,7 @@ public class Creator : MonoBehaviour
         orderedLongCube
     }
 
-    private int count;
+    private int z;
     public ObjectPool tubePool;
 
     private List<Transform> transforms = new List<Transform>();
@@ -61,7 +61,7 @@ public class Creator : MonoBehaviour
     /// Builds 400 segments, each holding 10 z-slices. Segment j owns z = 10j to 10j+9, so cubes
     /// span z 0 to 3999.
     /// </summary>
-    private void SAwake()
+    private void BuildField()
     {
         for (int j = 0; j < 400; j++)
         {
@@ -69,8 +69,7 @@ public class Creator : MonoBehaviour
             f.transform.position = new Vector3(0, 0, 10 + j * 10);
             f.sequence = j;
 
-            // The count field is reused here as the z coordinate of the slice.
-            for (count = 10 * j; count < 10 + 10 * j; count++)
+            for (z = 10 * j; z < 10 + 10 * j; z++)
             {
                 // The interior grid is x -9..9 and y -4..4, which gives 171 cells per slice.
                 for (int x = -9; x <= 9; x++)
@@ -79,10 +78,10 @@ public class Creator : MonoBehaviour
                     {
                         if (UnityEngine.Random.Range(0, 100000) < randomFrequency * 10000)
                         {
-                            Transform ttt = ((GameObject)Instantiate(cube, new Vector3(x, y, count), Quaternion.identity)).transform;
-                            transforms.Add(ttt);
-                            ttt.GetComponent<Cube>().father = f;
-                            ttt.parent = f.transform;
+                            Transform cubeTransform = ((GameObject)Instantiate(cube, new Vector3(x, y, z), Quaternion.identity)).transform;
+                            transforms.Add(cubeTransform);
+                            cubeTransform.GetComponent<Cube>().father = f;
+                            cubeTransform.parent = f.transform;
                         }
                     }
                 }
@@ -92,42 +91,41 @@ public class Creator : MonoBehaviour
                 {
                     if (UnityEngine.Random.Range(0, 100000) < randomFrequency * 50000)
                     {
-                        Transform ttt = ((GameObject)Instantiate(cube, new Vector3(x, 5, count), Quaternion.identity)).transform;
-                        transforms.Add(ttt);
-                        ttt.GetComponent<Cube>().father = f;
-                        ttt.parent = f.transform;
+                        Transform cubeTransform = ((GameObject)Instantiate(cube, new Vector3(x, 5, z), Quaternion.identity)).transform;
+                        transforms.Add(cubeTransform);
+                        cubeTransform.GetComponent<Cube>().father = f;
+                        cubeTransform.parent = f.transform;
                     }
                 }
                 for (int x = -10; x < 11; x++)
                 {
                     if (UnityEngine.Random.Range(0, 100000) < randomFrequency * 50000)
                     {
-                        Transform ttt = ((GameObject)Instantiate(cube, new Vector3(x, -5, count), Quaternion.identity)).transform;
-                        transforms.Add(ttt);
-                        ttt.GetComponent<Cube>().father = f;
-                        ttt.parent = f.transform;
+                        Transform cubeTransform = ((GameObject)Instantiate(cube, new Vector3(x, -5, z), Quaternion.identity)).transform;
+                        transforms.Add(cubeTransform);
+                        cubeTransform.GetComponent<Cube>().father = f;
+                        cubeTransform.parent = f.transform;
                     }
                 }
-                // Side walls at x = -10 and 10. The loop variable is used as y here, covering
-                // -4..3.
-                for (int x = -4; x < 4; x++)
+                // Side walls at x = -10 and 10, covering y -4..3.
+                for (int y = -4; y < 4; y++)
                 {
                     if (UnityEngine.Random.Range(0, 100000) < randomFrequency * 50000)
                     {
-                        Transform ttt = ((GameObject)Instantiate(cube, new Vector3(-10, x, count), Quaternion.identity)).transform;
-                        transforms.Add(ttt);
-                        ttt.GetComponent<Cube>().father = f;
-                        ttt.parent = f.transform;
+                        Transform cubeTransform = ((GameObject)Instantiate(cube, new Vector3(-10, y, z), Quaternion.identity)).transform;
+                        transforms.Add(cubeTransform);
+                        cubeTransform.GetComponent<Cube>().father = f;
+                        cubeTransform.parent = f.transform;
                     }
                 }
-                for (int x = -4; x < 4; x++)
+                for (int y = -4; y < 4; y++)
                 {
                     if (UnityEngine.Random.Range(0, 100000) < randomFrequency * 50000)
                     {
-                        Transform ttt = ((GameObject)Instantiate(cube, new Vector3(10, x, count), Quaternion.identity)).transform;
-                        transforms.Add(ttt);
-                        ttt.GetComponent<Cube>().father = f;
-                        ttt.parent = f.transform;
+                        Transform cubeTransform = ((GameObject)Instantiate(cube, new Vector3(10, y, z), Quaternion.identity)).transform;
+                        transforms.Add(cubeTransform);
+                        cubeTransform.GetComponent<Cube>().father = f;
+                        cubeTransform.parent = f.transform;
                     }
                 }
             }
@@ -158,24 +156,24 @@ public class Creator : MonoBehaviour
             }
         }
 
-        for (int x = -4; x < 4; x++)
+        for (int y = -4; y < 4; y++)
         {
-            if (!Physics.Raycast(new Vector3(-10, x, 0), Vector3.forward))
+            if (!Physics.Raycast(new Vector3(-10, y, 0), Vector3.forward))
             {
                 for (int j = 0; j <= 20; j++)
                 {
-                    transforms.Add(((GameObject)Instantiate(cube, new Vector3(-10, x, UnityEngine.Random.Range(0, 20 * j)), Quaternion.identity)).transform);
+                    transforms.Add(((GameObject)Instantiate(cube, new Vector3(-10, y, UnityEngine.Random.Range(0, 20 * j)), Quaternion.identity)).transform);
                 }
             }
         }
 
-        for (int x = -4; x < 4; x++)
+        for (int y = -4; y < 4; y++)
         {
-            if (!Physics.Raycast(new Vector3(10, x, 0), Vector3.forward))
+            if (!Physics.Raycast(new Vector3(10, y, 0), Vector3.forward))
             {
                 for (int j = 0; j <= 20; j++)
                 {
-                    transforms.Add(((GameObject)Instantiate(cube, new Vector3(10, x, UnityEngine.Random.Range(0, 20 * j)), Quaternion.identity)).transform);
+                    transforms.Add(((GameObject)Instantiate(cube, new Vector3(10, y, UnityEngine.Random.Range(0, 20 * j)), Quaternion.identity)).transform);
                 }
             }
         }
@@ -211,6 +209,6 @@ public class Creator : MonoBehaviour
             DestroyImmediate(CubeFather.fathers[i].gameObject);
         }
         transform.root.position = Vector3.zero;
-        SAwake();
+        BuildField();
     }
 }

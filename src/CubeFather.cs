@@ -13,7 +13,7 @@ public class CubeFather : MonoBehaviour
     /// True means the shared timer still has to be built. The first Awake builds it and OnDestroy
     /// resets the flag.
     /// </summary>
-    public static bool isInitialized = true;
+    public static bool needsTimer = true;
 
     public static List<CubeFather> fathers = new List<CubeFather>(400);
 
@@ -27,9 +27,9 @@ public class CubeFather : MonoBehaviour
     private void Awake()
     {
         dispearCubes.Capacity = 10;
-        if (isInitialized)
+        if (needsTimer)
         {
-            isInitialized = false;
+            needsTimer = false;
             // A rebuilt field is checked again from its first father.
             count = 0;
             // Elapsed runs on a thread-pool thread every 50 ms. Scene changes therefore go through
@@ -81,9 +81,9 @@ public class CubeFather : MonoBehaviour
     private void OnDestroy()
     {
         fathers.Remove(this);
-        if (!isInitialized)
+        if (!needsTimer)
         {
-            isInitialized = true;
+            needsTimer = true;
             timer.Close();
             timer.Dispose();
         }

@@ -26,8 +26,8 @@ public class Loom : MonoBehaviour
 
     private static bool initialized;
 
-    private bool isDo = true;
-    private bool isfixedDo = true;
+    private bool hasActions = true;
+    private bool hasFixedActions = true;
 
     private static List<Thread> threads = new List<Thread>();
 
@@ -106,13 +106,13 @@ public class Loom : MonoBehaviour
     {
         Initialize();
         Thread t = null;
-        Action a2 = null;
+        Action trackedAction = null;
 
         if (isBackground)
         {
             // Background threads register themselves so that OnDisable can abort them. t is
             // assigned before Start, so the closure sees it.
-            a2 = () =>
+            trackedAction = () =>
             {
                 lock (threads)
                 {
@@ -127,7 +127,7 @@ public class Loom : MonoBehaviour
         }
 
         // Threads that are not background are never tracked or aborted.
-        t = new Thread((isBackground ? a2 : a).Invoke) { IsBackground = isBackground };
+        t = new Thread((isBackground ? trackedAction : a).Invoke) { IsBackground = isBackground };
         t.Start();
         return t;
     }
@@ -185,14 +185,14 @@ public class Loom : MonoBehaviour
     {
         lock (_actions)
         {
-            isDo = _actions.Count > 0;
-            if (isDo)
+            hasActions = _actions.Count > 0;
+            if (hasActions)
             {
                 _currentActions.AddRange(_actions);
                 _actions.Clear();
             }
         }
-        if (isDo)
+        if (hasActions)
         {
             for (var i = 0; i < _currentActions.Count; i++)
             {
@@ -209,14 +209,14 @@ public class Loom : MonoBehaviour
     {
         lock (_fixedActions)
         {
-            isfixedDo = _fixedActions.Count > 0;
-            if (isfixedDo)
+            hasFixedActions = _fixedActions.Count > 0;
+            if (hasFixedActions)
             {
                 _fixedCurrentActions.AddRange(_fixedActions);
                 _fixedActions.Clear();
             }
         }
-        if (isfixedDo)
+        if (hasFixedActions)
         {
             for (var i = 0; i < _fixedCurrentActions.Count; i++)
             {

@@ -8,7 +8,7 @@ public class ObjectPool : MonoBehaviour
     public GameObject[] list;
 
     [System.NonSerialized]
-    public bool[] listB;
+    public bool[] inUse;
 
     public int capacity = 100;
 
@@ -28,8 +28,7 @@ public class ObjectPool : MonoBehaviour
         }
 
         list = new GameObject[capacity];
-        // listB[j] is true while slot j is in use.
-        listB = new bool[capacity];
+        inUse = new bool[capacity];
 
         for (int j = 0; j < capacity; j++)
         {
@@ -37,7 +36,7 @@ public class ObjectPool : MonoBehaviour
             list[j].SendMessage("SetID", j);
             list[j].SendMessage("SetPool", this);
             list[j].SetActive(false);
-            listB[j] = false;
+            inUse[j] = false;
         }
     }
 
@@ -48,12 +47,12 @@ public class ObjectPool : MonoBehaviour
     {
         for (int j = 0; j < capacity; j++)
         {
-            if (!listB[j])
+            if (!inUse[j])
             {
                 list[j].transform.position = position;
                 list[j].transform.eulerAngles = eulerAngles;
                 list[j].SetActive(true);
-                listB[j] = true;
+                inUse[j] = true;
                 return list[j];
             }
         }

@@ -31,7 +31,7 @@ public class POSTdemo : MonoBehaviour
         currentValue = PlayerPrefs.GetString("rankValue", string.Empty);
     }
 
-    private static Coroutine c;
+    private static Coroutine postCoroutine;
 
     /// <summary>
     /// Needs Awake to have run, so that current is set, and messageText to be assigned. Sends the
@@ -43,23 +43,23 @@ public class POSTdemo : MonoBehaviour
         form.AddField("uid", StartMessageUI.uid);
         form.AddField("score", value);
         current.messageText.text = "Connecting to server.....";
-        c = current.StartCoroutine(current.SendPost(current.serverUrl, form));
+        postCoroutine = current.StartCoroutine(current.SendPost(current.serverUrl, form));
     }
 
     public static void StopPublish()
     {
-        // Stops only the coroutine from the most recent Publish, because each call overwrites c.
-        current.StopCoroutine(c);
+        // Stops only the coroutine from the most recent Publish, because each call overwrites postCoroutine.
+        current.StopCoroutine(postCoroutine);
     }
 
     private IEnumerator SendPost(string _url, WWWForm _wForm)
     {
         WWW postData = new WWW(_url, _wForm);
-        float currentTime = Time.time;
+        float startTime = Time.time;
 
         while (!postData.isDone)
         {
-            if (Time.time - currentTime > 5)
+            if (Time.time - startTime > 5)
             {
                 ReturnNetworkInformation(false);
                 postData.Dispose();

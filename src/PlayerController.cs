@@ -38,8 +38,7 @@ public class PlayerController : MonoBehaviour
 
         Loom.Initialize();
 
-        // -1 is SleepTimeout.NeverSleep and keeps the screen on.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     private void FixedUpdate()
@@ -64,11 +63,11 @@ public class PlayerController : MonoBehaviour
         }
 
         trueRunningSpeed = Mathf.Lerp(trueRunningSpeed, runSpeed, Time.deltaTime * 0.08f);
-        float speed = Time.deltaTime * trueRunningSpeed;
-        self_T.position += self_T.forward * speed;
+        float distance = Time.deltaTime * trueRunningSpeed;
+        self_T.position += self_T.forward * distance;
         // Lerp toward 0 scales the tilt by (1 - 5·deltaTime), a slight damping.
-        float ft = Mathf.Lerp(Input.acceleration.x, 0, Time.deltaTime * 5);
-        self_T.position += ft * self_T.right * Time.deltaTime * turnSpeed;
+        float xAxis = Mathf.Lerp(Input.acceleration.x, 0, Time.deltaTime * 5);
+        self_T.position += xAxis * self_T.right * Time.deltaTime * turnSpeed;
 
         // zRevise offsets the tilt as a calibration. The result is limited to ±0.5.
         zAxis = Mathf.Clamp(Input.acceleration.z - zRevise, -0.5f, 0.5f);

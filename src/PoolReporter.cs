@@ -20,7 +20,7 @@ public class PoolReporter : MonoBehaviour
     /// </summary>
     public void DestroyThis()
     {
-        pool.listB[id] = false;
+        pool.inUse[id] = false;
         gameObject.SetActive(false);
     }
 }

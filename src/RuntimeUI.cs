@@ -340,18 +340,18 @@ public class RuntimeUI : MonoBehaviour
     /// </summary>
     public void inputLimit(InputField target)
     {
-        List<char> hz = new List<char>(target.text.ToCharArray());
+        List<char> chars = new List<char>(target.text.ToCharArray());
 
-        if (hz.Count > 10)
+        if (chars.Count > 10)
         {
-            hz.RemoveRange(10, hz.Count - 10);
+            chars.RemoveRange(10, chars.Count - 10);
         }
-        string t = string.Empty;
-        for (int i = 0; i < hz.Count; i++)
+        string text = string.Empty;
+        for (int i = 0; i < chars.Count; i++)
         {
-            t += hz[i].ToString();
+            text += chars[i].ToString();
         }
-        target.text = t;
+        target.text = text;
     }
     // Update is called once per frame
     void Update()
@@ -362,8 +362,7 @@ public class RuntimeUI : MonoBehaviour
         var delta = (int)(PlayerController.currentScore - this.counterScore);
         if (Input.GetMouseButtonDown(0))
         {
-            var pos = Input.mousePosition;
-            var ray = UICamera.ScreenPointToRay(pos);
+            var ray = UICamera.ScreenPointToRay(Input.mousePosition);
 
             RaycastHit hitInfo;
             // Only the nearest collider on the ray counts.

@@ -13,8 +13,7 @@ public class StartMessageUI : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        string elements = "QWERTYUIOPASDFGHJKLZXCVBNM1234567890";
-        char[] hz = elements.ToCharArray();
+        char[] chars = "QWERTYUIOPASDFGHJKLZXCVBNM1234567890".ToCharArray();
 
         // Generated only when none is stored, then reused on later launches.
         uid = PlayerPrefs.GetString("Sprint.uid", string.Empty);
@@ -26,21 +25,21 @@ public class StartMessageUI : MonoBehaviour
             // characters.
             uid = now.Day.ToString() + now.Hour.ToString() + now.Minute.ToString() + now.Second.ToString() + now.Millisecond.ToString();
 
-            List<char> hzs = new List<char>();
-            hzs.AddRange(uid.ToCharArray());
-            while (hzs.Count != 16)
+            List<char> uidChars = new List<char>();
+            uidChars.AddRange(uid.ToCharArray());
+            while (uidChars.Count != 16)
             {
-                if (hzs.Count > 16)
-                    hzs.RemoveAt(0);
+                if (uidChars.Count > 16)
+                    uidChars.RemoveAt(0);
                 else
-                    hzs.Add(hz[UnityEngine.Random.Range(0, hz.Length)]);
+                    uidChars.Add(chars[UnityEngine.Random.Range(0, chars.Length)]);
             }
 
             uid = string.Empty;
 
             for (int i = 0; i < 16; i++)
             {
-                uid += hzs[i].ToString();
+                uid += uidChars[i].ToString();
             }
             PlayerPrefs.SetString("Sprint.uid", uid);
         }
@@ -56,27 +55,26 @@ public class StartMessageUI : MonoBehaviour
     /// </summary>
     public static string CreateUID()
     {
-        string elements = "QWERTYUIOPASDFGHJKLZXCVBNM1234567890";
-        char[] hz = elements.ToCharArray();
+        char[] chars = "QWERTYUIOPASDFGHJKLZXCVBNM1234567890".ToCharArray();
 
         DateTime now = DateTime.UtcNow;
-        string reval = now.Day.ToString() + now.Hour.ToString() + now.Minute.ToString() + now.Second.ToString() + now.Millisecond.ToString();
+        string newUid = now.Day.ToString() + now.Hour.ToString() + now.Minute.ToString() + now.Second.ToString() + now.Millisecond.ToString();
 
-        List<char> hzs = new List<char>();
-        hzs.AddRange(reval.ToCharArray());
-        while (hzs.Count != 16)
+        List<char> uidChars = new List<char>();
+        uidChars.AddRange(newUid.ToCharArray());
+        while (uidChars.Count != 16)
         {
-            if (hzs.Count > 16)
-                hzs.RemoveAt(0);
+            if (uidChars.Count > 16)
+                uidChars.RemoveAt(0);
             else
-                hzs.Add(hz[UnityEngine.Random.Range(0, hz.Length)]);
+                uidChars.Add(chars[UnityEngine.Random.Range(0, chars.Length)]);
         }
-        reval = string.Empty;
+        newUid = string.Empty;
         for (int i = 0; i < 16; i++)
         {
-            reval += hzs[i].ToString();
+            newUid += uidChars[i].ToString();
         }
-        return reval;
+        return newUid;
     }
 
     void OnEnable()

@@ -37,11 +37,11 @@ public class cameracontrol : MonoBehaviour {
 			transform.position = controller.position + controller.forward * distance;
 		}
 		
-		float temp = controller.localEulerAngles.y + Input.GetAxis ("Mouse X") * 2f;
+		float yaw = controller.localEulerAngles.y + Input.GetAxis ("Mouse X") * 2f;
 		rotationY -= Input.GetAxis ("Mouse Y") * 2f;
 		rotationY = Mathf.Clamp(rotationY, minimumY, maxmumY);
 		// Pitch is negated so that a larger rotationY tilts the view upward.
-		controller.localEulerAngles = new Vector3(-rotationY, temp,0);
+		controller.localEulerAngles = new Vector3(-rotationY, yaw,0);
 		transform.LookAt(obj.position);
 	}
 }
