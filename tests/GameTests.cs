@@ -9,7 +9,7 @@ using Xunit;
 
 // One scene for the whole run: each test goes on from where the one before it left the game.
 [TestCaseOrderer("ByName", "Tests")]
-public class JobTests
+public class GameTests
 {
     Scene s = Play.Scene;
 
@@ -34,7 +34,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T01_Job01_FirstLaunchStoresAUidAndTakesANameOfUpTo10Characters()
+    public void T01_FirstLaunchStoresAUidAndTakesANameOfUpTo10Characters()
     {
         string uid = PlayerPrefs.GetString("Sprint.uid", string.Empty);
         Assert.Matches("^[A-Z0-9]{16}$", uid);
@@ -55,7 +55,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T02_Jobs01_05_10_15_ASecondLaunchKeepsUidNameBestAndToggles()
+    public void T02_ASecondLaunchKeepsUidNameBestAndToggles()
     {
         string folder = Directory.CreateTempSubdirectory().FullName;
         string first = Play.Launch(folder, "type Ann\ntap Voice\ntap Vibrant\ntap Start\nwait 250\ntap Exit\nwait 5\n");
@@ -73,7 +73,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T03_Job02_TheStartScreenTurnsTheSkyAndFlickers()
+    public void T03_TheStartScreenTurnsTheSkyAndFlickers()
     {
         float rotation = s.startUI.skyBox.GetFloat("_Rotation");
         float alpha = s.startUI.sign.color.a;
@@ -85,7 +85,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T04_Job10_VoiceAndVibrationToggleWithTheirMaterials()
+    public void T04_VoiceAndVibrationToggleWithTheirMaterials()
     {
         Play.Do("tap Voice", "tap Vibrant");
         Assert.Equal(0, s.source.volume);
@@ -103,7 +103,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T05_Job11_AboutOpensAndTheNextTapClosesIt()
+    public void T05_AboutOpensAndTheNextTapClosesIt()
     {
         Play.Do("tap About");
         Assert.True(s.ui.aboutPanel.activeSelf);
@@ -115,7 +115,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T06_Job12_TheRankPanelSwapsWithTheStartControls()
+    public void T06_TheRankPanelSwapsWithTheStartControls()
     {
         Play.Do("click SetRank");
         Assert.True(s.ui.rankPanel.activeSelf);
@@ -128,7 +128,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T07_Job14_SharingSendsTheBestScoreAndReportsTheOutcome()
+    public void T07_SharingSendsTheBestScoreAndReportsTheOutcome()
     {
         Play.Printed();
         Play.Do("tap Share", "tap QQ");
@@ -140,7 +140,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T08_Job17_ThePoolHandsOutUntilFullAndCubesTakeAListedMaterial()
+    public void T08_ThePoolHandsOutUntilFullAndCubesTakeAListedMaterial()
     {
         ObjectPool pool = s.tubePool;
         GameObject first = pool.CloneObject(new Vector3(1, 2, 3), Vector3.zero);
@@ -165,7 +165,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T09_Job18_LoomRunsQueuedWorkOnTheMainThreadAndWorkOffIt()
+    public void T09_LoomRunsQueuedWorkOnTheMainThreadAndWorkOffIt()
     {
         int main = Environment.CurrentManagedThreadId, onUpdate = 0, onFixed = 0, async = 0;
         Thread queuer = new Thread(() =>
@@ -197,7 +197,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T10_Job03_StartBuildsTheFieldAndRunsForwardSpeedingUp()
+    public void T10_StartBuildsTheFieldAndRunsForwardSpeedingUp()
     {
         Play.Do("tap Start");
         Assert.Equal(400, CubeFather.fathers.Count);
@@ -218,7 +218,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T11_Job04_TiltSteersInsideTheTunnelAndTheLightFollows()
+    public void T11_TiltSteersInsideTheTunnelAndTheLightFollows()
     {
         s.body.GetComponent<BoxCollider>().enabled = false;
         Play.Do("tilt 0.4 0", "wait 5");
@@ -242,7 +242,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T12_Job05_TheHudShowsScoreAndSpeedWarnsAbove72AndKeepsTheBest()
+    public void T12_TheHudShowsScoreAndSpeedWarnsAbove72AndKeepsTheBest()
     {
         Play.Do("wait 1");
         Assert.Equal(((int)s.playerController.trueRunningSpeed).ToString(), s.ui.speed.text);
@@ -272,13 +272,13 @@ public class JobTests
     }
 
     [Fact]
-    public void T13_Job07_APassedSegmentMovesAheadAndShowsItsCubesAgain()
+    public void T13_APassedSegmentMovesAheadAndShowsItsCubesAgain()
     {
         PassedSegmentComesBack();
     }
 
     [Fact]
-    public void T14_Job09_PauseStopsTimeAndMusicAndASecondTapResumes()
+    public void T14_PauseStopsTimeAndMusicAndASecondTapResumes()
     {
         Play.Do("tap Pause");
         Assert.Equal(0, Time.timeScale);
@@ -297,7 +297,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T15_Job06_HittingACubeHidesItShakesSlowsAndVibrates()
+    public void T15_HittingACubeHidesItShakesSlowsAndVibrates()
     {
         s.player.transform.position = new Vector3(0, 0, -100);
         s.body.GetComponent<BoxCollider>().enabled = true;
@@ -341,7 +341,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T17_Job08_GameOverShowsTheEndScreenThenRestartOrMainMenu()
+    public void T17_GameOverShowsTheEndScreenThenRestartOrMainMenu()
     {
         string shown = null;
         Assert.True(Play.Until(() =>
@@ -383,7 +383,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T18_Job13_RankPostsToTheServerAndShowsTheRankOrAnError()
+    public void T18_RankPostsToTheServerAndShowsTheRankOrAnError()
     {
         Play.Do("tap Start");
         s.player.SendMessage("Hitted", SendMessageOptions.RequireReceiver);
@@ -419,7 +419,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T19_Job16_TheOrbitCameraTurnsWithTheMouseInsideItsPitchAndStopsShort()
+    public void T19_TheOrbitCameraTurnsWithTheMouseInsideItsPitchAndStopsShort()
     {
         Play.Do("tap Mainmenu", "wait 1");
         Vector3 player = s.player.transform.position;
@@ -444,7 +444,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T20_Job07_ANewRunRecyclesFromItsFirstSegment()
+    public void T20_ANewRunRecyclesFromItsFirstSegment()
     {
         Play.Do("tap Start");
         s.body.GetComponent<BoxCollider>().enabled = false;
@@ -452,7 +452,7 @@ public class JobTests
     }
 
     [Fact]
-    public void T21_Job15_NoAdOpensTheStorePageAndExitQuits()
+    public void T21_NoAdOpensTheStorePageAndExitQuits()
     {
         Play.Printed();
         Play.Do("tap NoAd", "tap Exit");
