@@ -70,8 +70,7 @@ public class Loom : MonoBehaviour
             if (!Application.isPlaying)
                 return;
             initialized = true;
-            var g = new GameObject("Loom");
-            _current = g.AddComponent<Loom>();
+            _current = new GameObject("Loom").AddComponent<Loom>();
         }
 
     }
@@ -143,10 +142,9 @@ public class Loom : MonoBehaviour
         {
             for (var i = 0; i < threads.Count; i++)
             {
-                var item = threads[i];
                 try
                 {
-                    item.Abort();
+                    threads[i].Abort();
                 }
                 catch
                 {

@@ -368,8 +368,7 @@ public class RuntimeUI : MonoBehaviour
             // Only the nearest collider on the ray counts.
             if (Physics.Raycast(ray, out hitInfo))
             {
-                string cubeName = hitInfo.collider.name;
-                switch (cubeName)
+                switch (hitInfo.collider.name)
                 {
                     case "NoAd":
                         Application.OpenURL("https://play.google.com/store/apps/details?id=com.alnotor.sprint");

@@ -36,7 +36,7 @@ public class StartUI : MonoBehaviour
 
         for (int i = 0; i < noises.Length; i++)
         {
-            Color c = new Color(1, 1, 1, 1);
+            Color c = Color.white;
             c.r = noises[i].RandomUpdate(0.35f, Time.deltaTime) * 0.5f + 0.7f;
             c.g = c.r;
             c.b = c.g;
