@@ -48,7 +48,8 @@ public class POSTdemo : MonoBehaviour
 
     public static void StopPublish()
     {
-        // Stops only the coroutine from the most recent Publish, because each call overwrites postCoroutine.
+        // Stops only the coroutine from the most recent Publish, because each call overwrites
+        // postCoroutine.
         current.StopCoroutine(postCoroutine);
     }
 
